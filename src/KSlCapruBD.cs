@@ -58,9 +58,9 @@ public class KSlCapru : IKSlCapru, Midas.IAppServer, IDisposable
 		com = new KactusDiscovery.ServiceWrapper<ServiceReference.IBridgeService>(valueA, valueB).Channel;
 	}
 	/// <summary>
-	/// A dropped connection or a timeout leads to one reconnect and one retry. Anything the retry
-	/// throws leaves this method unwrapped, because the catch clauses below do not cover exceptions
-	/// thrown inside a sibling catch block.
+	/// A dropped connection leads to one reconnect and one retry. Anything the retry throws leaves
+	/// this method unwrapped, because the catch clauses below do not cover exceptions thrown inside a
+	/// sibling catch block. A timeout only reconnects: the server may already have applied the delta.
 	/// </summary>
 	public object AS_ApplyUpdates(String ProviderName, object Delta, Int32 MaxErrors, out Int32 ErrorCount, ref object OwnerData)
 	{
@@ -81,11 +81,10 @@ public class KSlCapru : IKSlCapru, Midas.IAppServer, IDisposable
 			object res = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
 			return ( res == null ? (object)DBNull.Value : res );
 		}
-		catch (TimeoutException)
+		catch (TimeoutException ex)
 		{
 			InicializaServer();
-			object res = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-			return ( res == null ? (object)DBNull.Value : res );
+			throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
 		}
 		catch (Exception ex)
 		{
@@ -493,13 +492,11 @@ public class KSlCapru : IKSlCapru, Midas.IAppServer, IDisposable
 			pDataOUT = olData_out;
 			return oiInteger;
 		}
-		catch (TimeoutException)
+		catch (TimeoutException ex)
 		{
+			// The server may still complete the statement, so it is not sent again.
 			InicializaServer();
-			object[] olData_in = (object[])(pDataIN), olData_out;
-			int oiInteger = com.EjecutarSQL(olData_in, out olData_out, out pStError);
-			pDataOUT = olData_out;
-			return oiInteger;
+			throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
 		}
 		catch (Exception ex)
 		{

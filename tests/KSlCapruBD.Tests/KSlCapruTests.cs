@@ -1,8 +1,11 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
+using System.Threading;
 using Xunit;
 using KSlCapruBD;
 
@@ -121,6 +124,9 @@ public class KSlCapruTests : IDisposable
 	{
 		Login("ana", 0);
 		Reiniciar();
+		// Mono reports this drop as a timeout: the statement is not sent again, but the reconnect is made.
+		COMException ex = Assert.Throws<COMException>(() => kslcapru.EjecutarSQL(new object[] { "select 1" }, out dataOut, out txtError));
+		Assert.Contains(Inactividad, ex.Message);
 		Assert.Equal(0, kslcapru.EjecutarSQL(new object[] { "select 1" }, out dataOut, out txtError));
 		Reiniciar();
 		int registros;
@@ -128,7 +134,7 @@ public class KSlCapruTests : IDisposable
 		kslcapru.AS_GetRecords("Vacio", -1, out registros, 0, "", ref parametros, ref ownerData);
 		Assert.Equal(0, registros);
 		Reiniciar();
-		COMException ex = Assert.Throws<COMException>(() => kslcapru.Generic(new object[] { "a" }, out dataOut));
+		ex = Assert.Throws<COMException>(() => kslcapru.Generic(new object[] { "a" }, out dataOut));
 		Assert.Contains(Inactividad, ex.Message);
 		kslcapru.Set_Appserver("localhost", puerto.ToString());
 		Login("ana", 0);
@@ -136,6 +142,51 @@ public class KSlCapruTests : IDisposable
 		Assert.Equal(0, kslcapru.ProgramLogin(new object[] { "ana" }, out dataOut, out txtError));
 		Assert.Equal(0, dataOut);
 		Assert.NotEmpty(txtError);
+	}
+
+	/// <summary>
+	/// Holds each AS_ApplyUpdates and EjecutarSQL that the stand-in logs for two seconds before it
+	/// applies it, so a client that waits one second times out while the server still does the work.
+	/// </summary>
+	class RegistroLento : StringWriter
+	{
+		public override void WriteLine(string linea)
+		{
+			base.WriteLine(linea);
+			if (linea.StartsWith("AS_ApplyUpdates") || linea.StartsWith("EjecutarSQL"))
+				Thread.Sleep(2000);
+		}
+	}
+
+	void EsperarUnSegundo()
+	{
+		((IContextChannel)typeof(KSlCapru).GetField("com", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(kslcapru)).OperationTimeout = TimeSpan.FromSeconds(1);
+	}
+
+	[Fact]
+	public void Timeout_NoReenviaLaActualizacionNiLaSentencia()
+	{
+		Login("ana", 0);
+		TextWriter consola = Console.Out;
+		RegistroLento registro = new RegistroLento();
+		Console.SetOut(registro);
+		try
+		{
+			int errores;
+			EsperarUnSegundo();
+			COMException ex = Assert.Throws<COMException>(() => kslcapru.AS_ApplyUpdates("Paquetes", new byte[] { 1 }, 0, out errores, ref ownerData));
+			Assert.Contains(Inactividad, ex.Message);
+			EsperarUnSegundo();
+			ex = Assert.Throws<COMException>(() => kslcapru.EjecutarSQL(new object[] { "insert" }, out dataOut, out txtError));
+			Assert.Contains(Inactividad, ex.Message);
+		}
+		finally
+		{
+			Console.SetOut(consola);
+		}
+		string[] lineas = registro.ToString().Split('\n');
+		Assert.Single(lineas, linea => linea.StartsWith("AS_ApplyUpdates"));
+		Assert.Single(lineas, linea => linea.StartsWith("EjecutarSQL"));
 	}
 
 	[Fact]
