@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
@@ -174,7 +173,7 @@ public class KSlCapruTests : IDisposable
 		{
 			int errores;
 			EsperarUnSegundo();
-			COMException ex = Assert.Throws<COMException>(() => kslcapru.AS_ApplyUpdates("Paquetes", new byte[] { 1 }, 0, out errores, ref ownerData));
+			COMException ex = Assert.Throws<COMException>(() => kslcapru.AS_ApplyUpdates("Lento", new byte[] { 1 }, 0, out errores, ref ownerData));
 			Assert.Contains(Inactividad, ex.Message);
 			EsperarUnSegundo();
 			ex = Assert.Throws<COMException>(() => kslcapru.EjecutarSQL(new object[] { "insert" }, out dataOut, out txtError));
