@@ -49,12 +49,14 @@ public class KSlCapru : IKSlCapru, Midas.IAppServer, IDisposable
 	}
 	/// <summary>
 	/// The two values are stored before the channel is built, so a later reconnect uses the same
-	/// endpoint.
+	/// endpoint. The channel being replaced, often a broken one, is aborted.
 	/// </summary>
 	public void Set_Appserver(String valueA, String valueB)
 	{
 		g_valueA = valueA;
 		g_valueB = valueB;
+		if (com != null)
+			((System.ServiceModel.IClientChannel)com).Abort();
 		com = new KactusDiscovery.ServiceWrapper<ServiceReference.IBridgeService>(valueA, valueB).Channel;
 	}
 	/// <summary>
