@@ -71,7 +71,7 @@ public class KSlCapru : IKSlCapru, Midas.IAppServer, IDisposable
 			object res = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
 			// A null result is sent back as DBNull, so the COM client gets an empty variant and
 			// not a null reference.
-			return ( res == null ? (object)DBNull.Value : res );
+			return ( res == null ? DBNull.Value : res );
 		}
 		catch (System.ServiceModel.FaultException ex)
 		{
@@ -81,7 +81,7 @@ public class KSlCapru : IKSlCapru, Midas.IAppServer, IDisposable
 		{
 			InicializaServer();
 			object res = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-			return ( res == null ? (object)DBNull.Value : res );
+			return ( res == null ? DBNull.Value : res );
 		}
 		catch (TimeoutException ex)
 		{
