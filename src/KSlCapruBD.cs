@@ -288,9 +288,8 @@ public class KSlCapru : IKSlCapru, Midas.IAppServer, IDisposable
             // The input is stored before the cast. A later reconnect therefore replays it, even if
             // this call went on to fail.
             g_data_in = p_data_in;
-			object[] tmp = (object[])p_data_in;			
 			object[] olData_out;
-			int oiInteger =  com.ProgramLogin(tmp, out olData_out, out p_txtError);
+			int oiInteger = com.ProgramLogin((object[])p_data_in, out olData_out, out p_txtError);
 			p_data_out = olData_out;
             return oiInteger;
 		}
@@ -429,8 +428,7 @@ public class KSlCapru : IKSlCapru, Midas.IAppServer, IDisposable
         try
         {
             object[] olData_in = (object[])(pDataIN);
-            int resp = com.GenerarRMT(olData_in);
-            return resp;
+            return com.GenerarRMT(olData_in);
 		}
 		catch (System.ServiceModel.FaultException ex)
 		{
